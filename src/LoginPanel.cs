@@ -1,0 +1,55 @@
+using UIFrame.ZeroLottery;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class LoginPanel : UIBase
+{
+    public Button loginBtn;
+    void Start()
+    {
+        loginBtn.onClick.AddListener(LoginFun);
+    }
+
+    public override void Show()
+    {
+        base.Show();
+    }
+
+    public void LoginFun()
+    {
+        Singleton2<GameData>.Instance.SaveMai("login_wechat", "");
+        // The callback ignores its bool argument and marks the player logged in either way.
+        WeChatContral.Instance.Login((bool B) =>
+        {
+            Singleton2<GameData>.Instance.PlayerInfo.isLogin = true;
+            // The half-second delay lets the login result settle before panels switch; Hide runs
+            // only inside the delayed task.
+            MonoSingleton<TimerSystem>.Instance.AddTimeTask(() =>
+            {
+                // First-time players go straight into a level, and the flag is cleared and saved
+                // so this happens only once.
+                if (Singleton2<GameData>.Instance.PlayerInfo.newPeopleLead )
+                {
+                    UIManager.Instance.Show<GamePanel>();
+                    MonoSingleton<BattleManger>.Instance.LoadLevel();
+                    Singleton2<GameData>.Instance.PlayerInfo.newPeopleLead =false;
+                    Singleton2<GameData>.Instance.Save();
+                }else
+                {
+                 UIManager.Instance.Show<MainPanel>();
+
+                }
+                    Hide();
+            }, 0.5f);
+        });
+    }
+    public override void Hide()
+    {
+        base.Hide();
+    }
+
+    private void Update()
+    {
+    }
+}
