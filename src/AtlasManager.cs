@@ -55,9 +55,3 @@ public class AtlasManager : CSingleton<AtlasManager>
     }
     #endregion
 }
-//------------------------------------------------------
-public enum AtlasType
-{
-    TJ,     //通用
-    CY      //成语题库
-}

@@ -1,6 +1,5 @@
 using System;
 using BayatGames.SaveGamePro;
-using Core;
 using UIFrame;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BayatGames.SaveGamePro;
 using Tool;
-using Tool.Utils.Time.GameClock2;
 using UIFrame.ZeroLottery;
 using UniRx;
 using UnityEngine;

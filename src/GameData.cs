@@ -1,4 +1,3 @@
-using GameAnalyticsSDK.Setup;
 using EasyExcelGenerated;
 using System;
 using System.Collections.Generic;
@@ -360,7 +359,7 @@ public class GameData : Singleton2<GameData>
             }
             else if (labelType == "签到")
             {
-                playerInfo.iphoneTurn.Add(num);
+                playerInfo.iphoneSign.Add(num);
             }
         }
         Save();

@@ -7,7 +7,6 @@ using Crosstales.RTVoice.Model;
 using Crosstales.RTVoice.Model.Enum;
 using DG.Tweening;
 using EasyExcelGenerated;
-using UIFrame.Execution.UIAnimation;
 using UIFrame.ZeroLottery;
 using UnityEngine;
 using UnityEngine.UI;
@@ -170,7 +169,7 @@ public class GamePanel : UIBase
             GameData.Instance.AddAnswerNum(1);
             GameData.Instance.QuesTionIsOK(index);
 
-            GameData.Instance.AddDoubleIndex(false);
+            GameData.Instance.AddDoubleIndex(false, 1);
             // On level 1, while the first-time guide is still running, a correct answer always
             // opens SuperBagPanel and returns before AddLevel, so the level does not advance here.
             if (GameData.Instance.PlayerInfo.Level == 1 && !GameData.Instance.PlayerInfo.isEndNewPeopleGuide)

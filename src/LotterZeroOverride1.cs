@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using MTFrame.MTUIFrame;
-using MTFrame.MTUIFrame.BaseUI;
 using UIFrame.ZeroLottery;
 using UniRx;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.Events;
-using UnityEngine.Serialization;
 using Random = UnityEngine.Random;
 
 /// <summary>

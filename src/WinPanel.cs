@@ -170,7 +170,7 @@ public class WinPanel : UIBase
     /// </summary>
     public bool CanCashHBJD()
     {
-        for (int i = 0; i < GameData.Instance.PlayerInfo.hBDatas.Count; i++)
+        for (int i = 0; i < GameData.Instance.PlayerInfo.hBDatas.Length; i++)
         {
             if (GameData.Instance.PlayerInfo.hBDatas[i].curPro >= 100 && !GameData.Instance.PlayerInfo.hBDatas[i].isGet)
             {

@@ -249,7 +249,7 @@ namespace UIFrame.ZeroLottery
             // 2/5 gives 0.4.
             listItem.SetItemInfo(GetIconSprite(info.ID), info.Name,
                 $"已有抽奖码:{info.LotteryYards}/{info.MaxYards}", info.LotteryYards / info.MaxYards,
-                ZeroLotteryData.Instance.NowDateTime.ToString());
+                ZeroLotteryData.Instance.NowDateTime.ToString(), null);
             if (!isHistoryData)
             {
                 // Entries without codes are hidden, which overrides the SetActive(true) the caller

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UIFrame.ZeroLottery.Data;
 
 namespace UIFrame.ZeroLottery
 {

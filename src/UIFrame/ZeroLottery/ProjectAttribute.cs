@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using UIFrame.ZeroLottery.UI.Logic;
 namespace UIFrame.ZeroLottery
 {
     [Serializable]

@@ -1,4 +1,5 @@
 using System;
+using UIFrame.ZeroLottery.UI.Logic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

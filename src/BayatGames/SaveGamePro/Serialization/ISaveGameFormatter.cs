@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using BayatGames.SaveGamePro.Serialization.Converters;
 using UnityEngine;
 
 namespace BayatGames.SaveGamePro.Serialization {

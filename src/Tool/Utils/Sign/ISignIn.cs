@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Core.Data.Storage;
 
 namespace Tool.Utils.Sign
 {

@@ -151,6 +151,21 @@ namespace Tool.Utils.Sign
 
             return mSigninfo;
         }
+        /// <summary>
+        /// 获取本月签到状态: every day of the current month (1 to its last day) to whether it is
+        /// signed; today is the day of the month.
+        /// </summary>
+        public Dictionary<int, bool> GetSignInfo_Month(out int today) {
+            DateTime now = GameClock.GetGameTime.GetTimeSpan_day();
+            today = now.Day;
+            int days = DateTime.DaysInMonth(now.Year, now.Month);
+            Dictionary<int, bool> month = new Dictionary<int, bool>(days);
+            for (int day = 1; day <= days; day++)
+            {
+                month.Add(day, mSignInfoData.mDic_Signin_state.ContainsKey(new DateTime(now.Year, now.Month, day)));
+            }
+            return month;
+        }
 
         /// <summary>
         /// 获取本周位签到的日期索引

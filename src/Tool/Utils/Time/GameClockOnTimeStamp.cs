@@ -90,12 +90,12 @@ namespace Tool.Utils.Time
         /// Every call starts a new thread; nothing here stops an older one.
         /// </summary>
         public void StartAutoReckon() {
-            mClockThread = new System.Threading.Thread(AutoRunTime); ;
+            NowTimeStamp = ServerDateTime.Value.DateTimeToTimeStampOnMillisecons();
+            mClockThread = new System.Threading.Thread(AutoRunTime) { IsBackground = true };
             mClockThread.Start();
         }
 
         void AutoRunTime() {
-            NowTimeStamp = ServerDateTime.Value.DateTimeToTimeStampOnMillisecons();
             while (true)
             {
                 // Uses Sleep(1000), so time spent inside the loop itself is not counted and the
