@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+/// <summary>
+/// Plays the host (the game from its first scene) in a process of its own, with typed commands, and
+/// keeps what the screen and the log showed and the data folder it saved into.
+/// </summary>
+public sealed class Play
+{
+    public string Data { get; private set; }
+    public string Screen { get; private set; }
+    public string Log { get; private set; }
+
+    /// <summary>A fresh data folder, unless one is given (a restart of an earlier play).</summary>
+    public static Play Run(string commands, string data = null, IDictionary<string, string> env = null)
+    {
+        data = data ?? Path.Combine(Path.GetTempPath(), "quiz-test-" + Guid.NewGuid().ToString("N"));
+        var start = new ProcessStartInfo("dotnet", $"\"{Path.Combine(AppContext.BaseDirectory, "Host.dll")}\" --data \"{data}\"")
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+            WorkingDirectory = AppContext.BaseDirectory,
+        };
+        foreach (KeyValuePair<string, string> kv in env ?? new Dictionary<string, string>()) start.Environment[kv.Key] = kv.Value;
+        using Process p = Process.Start(start);
+        var err = p.StandardError.ReadToEndAsync();
+        var output = p.StandardOutput.ReadToEndAsync();
+        p.StandardInput.Write(commands.Replace(";", "\n") + "\n");
+        p.StandardInput.Close();
+        if (!p.WaitForExit(180000)) p.Kill(true);
+        return new Play { Data = data, Screen = output.Result, Log = err.Result };
+    }
+
+    /// <summary>What the n-th look (from 0) printed; -1 for the last.</summary>
+    public string Look(int n = -1)
+    {
+        string[] parts = Screen.Split("> look\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+        return parts[n < 0 ? parts.Length + n : n];
+    }
+
+    public string Save => File.ReadAllText(Path.Combine(Data, "persistentInfo.json"));
+
+    /// <summary>The line of the look that ends the path with name.</summary>
+    public static string Line(string look, string name) =>
+        look.Split('\n').FirstOrDefault(l => l.Contains("/" + name + " ") || l.Contains("/" + name + "[") || l.TrimStart().StartsWith(name + " ")) ?? "";
+}
