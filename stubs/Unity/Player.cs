@@ -157,7 +157,13 @@ namespace UnityEngine
         private static bool Shown(GameObject go) =>
             go.components.Any(c => c is Text || c is Image || c is Button);
 
-        /// <summary>Every visible object with a Text, an Image or a Button, as an indented tree of paths.</summary>
+        /// <summary>A leaf with no component stands for art whose kind the code doesn't name (a red dot).</summary>
+        private static bool BareLeaf(GameObject go) => go.transform.childCount == 0 && go.components.Count == 1;
+
+        /// <summary>
+        /// Every visible object with a Text, an Image or a Button (and every bare leaf: art of an unnamed
+        /// kind), as an indented tree of paths.
+        /// </summary>
         public static string Look()
         {
             var sb = new StringBuilder();
@@ -170,7 +176,7 @@ namespace UnityEngine
         {
             GameObject go = t.gameObject;
             if (!Visible(go)) return;
-            if (Shown(go))
+            if (Shown(go) || BareLeaf(go))
             {
                 sb.Append(new string(' ', depth * 2)).Append(PathOf(t, printedAbove));
                 foreach (Component c in go.components)
