@@ -48,3 +48,31 @@ public sealed class Play
     public static string Line(string look, string name) =>
         look.Split('\n').FirstOrDefault(l => l.Contains("/" + name + " ") || l.Contains("/" + name + "[") || l.TrimStart().StartsWith(name + " ")) ?? "";
 }
+
+/// <summary>Saved games to start from: each play gets a copy in a fresh folder.</summary>
+public static class Saves
+{
+    public const string Guide = "wait 4;click loginBtn;wait 1;click btn2;wait 0.5;click openBtn;wait 1;click cash;wait 0.5;"
+                                + "click hbItem(Clone)[0]/ui/cashBtn/cashBtn;wait 0.5;click ProgressPanel/ui/closeBtn/closeBtn;wait 0.5";
+
+    static readonly System.Lazy<string> pastGuide = new System.Lazy<string>(() => Play.Run(Guide + ";quit").Data);
+
+    /// <summary>A player who has finished the new-player guide, on level 2 (isYaSui spent).</summary>
+    public static string PastGuide => pastGuide.Value;
+
+    /// <summary>A copy of the save, with fields of persistentInfo.json changed (JSON values).</summary>
+    public static string Copy(string from, params (string Field, object Value)[] changes)
+    {
+        string to = Path.Combine(Path.GetTempPath(), "quiz-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+        if (changes.Length > 0)
+        {
+            string path = Path.Combine(to, "persistentInfo.json");
+            var info = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path));
+            foreach ((string field, object value) in changes) info[field] = Newtonsoft.Json.Linq.JToken.FromObject(value);
+            File.WriteAllText(path, info.ToString(Newtonsoft.Json.Formatting.None));
+        }
+        return to;
+    }
+}

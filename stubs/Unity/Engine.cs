@@ -293,6 +293,7 @@ namespace UnityEngine
         {
             if (Quitting) return;
             Quitting = true;
+            Debug.Log("[player] quit");
             foreach (MonoBehaviour mb in Behaviours.ToList())
                 if (!mb.destroyed) CallByName(mb, "OnApplicationQuit");
         }
