@@ -53,6 +53,7 @@ public class QuizTests
         Assert.DoesNotContain("WinPanel", next.Look(2));
         Assert.Contains("questionIndex \"第3题\"", next.Look(2));
         Assert.Contains("\"doubleIndex\":2", next.Save);
+        Assert.Matches(@"\[payout\] push \d+ HB2 \d", next.Log);
 
         Play ad = At(2, Start + "click btn1;wait 0.5;click adAwardBtn;wait 1;look;click okBtn;wait 0.5;look");
         Assert.Contains("[ad] rewarded level_win_video", ad.Log);
