@@ -24,12 +24,12 @@ public class AdControl : ControlsBase<AdControl>
     }
 
     /// <summary>
-    /// Records that the player turned down an optional reward, e.g. "qd_half" when the sign-in
-    /// panel is closed without signing.
+    /// The interstitial shown at a placement where the player passes up an optional reward, e.g.
+    /// "qd_half" when the sign-in panel is closed.
     /// </summary>
     public void Parameter(string placement)
     {
-        Umeng.Event(placement);
+        AdNetwork.ShowInterstitial(placement);
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ public class GetFillPanel : UIBase
     private void Awake()
     {
         EventSystem.Register(EventType.初始化红包, Init);
+        EventSystem.Register(Const.UpdateGetHbFillPanel, Init);
     }
     void Start()
     {
@@ -90,8 +91,8 @@ public class GetFillPanel : UIBase
                 Singleton2<StaticData>.Instance.getFillDic.RemoveKey(i+1);
             }
         }
-        // Walks keys 1 to Count and skips the missing ones, so the configs keep their key order.
-        for (int i = 1; i < Singleton2<StaticData>.Instance.getFillDic.Count+1; i++)
+        // Walks every key a claimed flag can name and skips the missing ones, so the configs keep their key order.
+        for (int i = 1; i < GameData.Instance.PlayerInfo.IsGetHbfill.Count+1; i++)
         {
             if(Singleton2<StaticData>.Instance.getFillDic.ContainsKey(i))
             {

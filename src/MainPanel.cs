@@ -381,7 +381,7 @@ public class MainPanel : UIBase
         for (int i = 0; i < c.content.childCount; i++)
         {
             // Strictly greater than: a fill unlocked at level 10 is flagged only from level 11.
-            if (Singleton2<GameData>.Instance.PlayerInfo.Level> c.content.GetChild(i).GetComponent<GetFillItem>().getFillConfig.UnlockLevel&& !Singleton2<GameData>.Instance.PlayerInfo.IsGetHbfill[i])
+            if (Singleton2<GameData>.Instance.PlayerInfo.Level> c.content.GetChild(i).GetComponent<GetFillItem>().getFillConfig.UnlockLevel&& !Singleton2<GameData>.Instance.PlayerInfo.IsGetHbfill[c.content.GetChild(i).GetComponent<GetFillItem>().getFillConfig.Id - 1])
             {
                 return true;
             }

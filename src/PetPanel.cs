@@ -27,6 +27,7 @@ public class PetPanel : UIBase
     private void Awake()
     {
         EventSystem.Register((int)EventEnum.PetAmountAndIsGet, Init);
+        EventSystem.Register(Const.UpdatePetPanel, Init);
     }
 
     void Start()
