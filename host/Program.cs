@@ -20,7 +20,7 @@ public static class Program
             new GameObject("Main").AddComponent<Main>();
             new GameObject("CommodityInfoPanel").AddComponent<CommodityInfoPanel>();
             new GameObject("ZeroHistoryPanel").AddComponent<ZeroHistoryPanel>();
-            new GameObject("RulePanel").AddComponent<RulePanel>();
+            new GameObject("RulePanel").AddComponent<RulePanel>().transform.HideCanvasGroup();
             new GameObject("ZerolotteryRewardPanel").AddComponent<ZerolotteryRewardPanel>();
             new GameObject("ZeroLotteryAutoInfo").AddComponent<ZeroLotteryAutoInfo>();
         }, new Dictionary<string, int>

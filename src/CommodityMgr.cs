@@ -28,7 +28,7 @@ public class CommodityMgr
         public Dictionary<int, List<CommodityAttribute>> mDic; //自动生成的
 
         //为商品生成奖励码列表
-        public Dictionary<int, string> mDic_rewardCode;
+        public Dictionary<string, string> mDic_rewardCode;
 
         //奖励码对应的用户信息
         public Dictionary<string, CommodityUserData> mDic_Code_UserInfo;
@@ -107,15 +107,15 @@ public class CommodityMgr
         Observable.Interval(TimeSpan.FromSeconds(1f))
             .Subscribe(_ =>
             {
-                // Stops below zero. At zero, LoadData adds the next round and the new draw time
-                // restarts the count.
+                // Stops below zero. At zero, LoadData from the draw time adds the next round and
+                // the new draw time restarts the count (the clock may still read a moment before it).
                 if (mAllSeconds < 0) return;
                 mAllSeconds--;
                 CountTimeInfo.Value = TimeExtension.Second_Trasnfrom_HMS(mAllSeconds);
                 if (mAllSeconds == 0)
                 {
                     //重新生成抽奖
-                    LoadData(Tool.Utils.Time.GameClock2.GameClock.NowTime);
+                    LoadData(NowGameTimeNote.Value);
                 }
             });
 
@@ -207,7 +207,7 @@ public class CommodityMgr
     /// </summary>
     /// <param name="gameid"></param>
     /// <returns></returns>
-    public string GetRewardCode(int gameid)
+    public string GetRewardCode(string gameid)
     {
         // Each game ID gets one 8-character code, created once and saved. The code is also mapped
         // to that game's user info.
@@ -218,7 +218,7 @@ public class CommodityMgr
              mCode = ZeroLotteryData.Instance.GetNewCode(8);
 
             mdata.mDic_rewardCode.Add(gameid, mCode);
-            var mUserInfo = GetCodeUserInfo(gameid.ToString());
+            var mUserInfo = GetCodeUserInfo(gameid);
             mdata.mDic_Code_UserInfo.Add(mCode, mUserInfo);
             SaveData();
         }
@@ -274,9 +274,9 @@ public class CommodityMgr
 
         foreach (var item in mList_Attribute)
         {
-            if (mdata.mDic_rewardCode.ContainsKey(item.GameID.TryParseInt()) == false)
+            if (mdata.mDic_rewardCode.ContainsKey(item.GameID) == false)
             {
-                GetRewardCode(item.GameID.TryParseInt());
+                GetRewardCode(item.GameID);
             }
         }
         return mList_Attribute;     
@@ -313,7 +313,7 @@ public class CommodityMgr
         if (mdata == null)
         {
             mdata = new MData();
-            mdata.mDic_rewardCode = new Dictionary<int, string>();
+            mdata.mDic_rewardCode = new Dictionary<string, string>();
             mdata.mDic_Code_UserInfo = new Dictionary<string, CommodityUserData>();
             mdata.mDic = new Dictionary<int, List<CommodityAttribute>>();
             NowGameTimeNote.Value = NowTimeToGameTimeNote(nowTime);
@@ -486,8 +486,7 @@ public class CommodityMgr
 
     /// <summary>
     /// Maps a time to the next draw: before 12:00 gives 12:00 today, before 20:00 gives 20:00
-    /// today, and anything else gives 12:00 tomorrow. Exactly midnight, 12:00 or 20:00 also gives
-    /// 12:00 tomorrow.
+    /// today, and anything else gives 12:00 tomorrow. A draw time itself gives the draw after it.
     /// </summary>
     private static DateTime NowTimeToGameTimeNote(DateTime time)
     {
@@ -500,8 +499,8 @@ public class CommodityMgr
         // Midnight plus 36 hours is 12:00 the next day.
         DateTime s2_2 = s1.AddHours(36);
 
-        if (time > s1 && time < s1_1) return s1_1;
-        if (time > s1_1 && time < s1_2) return s1_2;
+        if (time >= s1 && time < s1_1) return s1_1;
+        if (time >= s1_1 && time < s1_2) return s1_2;
         return s2_2;
     }
 

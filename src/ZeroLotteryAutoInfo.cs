@@ -88,8 +88,9 @@ public class ZeroLotteryAutoInfo : MonoBehaviour
     {
         CommodityMgr.Instance.NowGameTimeNote.Subscribe(_ =>
         {
-            // mMaxIndx-1 is the previous round, matching the text. Entries are appended on each
-            // round change.
+            // mMaxIndx-1 is the previous round, matching the text. A round change replaces the
+            // entries with the new previous round's.
+            mList_CodeUserInfo.Clear();
             foreach (var item in CommodityMgr.Instance.GetDataOnIndex(CommodityMgr.Instance.mMaxIndx-1))
             {
                 var userInfo = CommodityMgr.Instance.GetCodeUserInfo(item.GameID);

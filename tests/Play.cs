@@ -38,7 +38,7 @@ public sealed class Play
     /// <summary>What the n-th look (from 0) printed; -1 for the last.</summary>
     public string Look(int n = -1)
     {
-        string[] parts = Screen.Split("> look\n").Skip(1).Select(s => s.Split("\n> ")[0]).ToArray();
+        string[] parts = Screen.Split("> look\n").Skip(1).Select(s => s.Split("\n> ")[0].TrimEnd('\n') + "\n").ToArray();
         return parts[n < 0 ? parts.Length + n : n];
     }
 

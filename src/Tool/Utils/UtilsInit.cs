@@ -9,6 +9,7 @@ namespace Tool.Utils
         /// Starts the destroy listener and the run-state listener before ReckonTime, which
         /// subscribes to both of them when it starts.
         /// </summary>
+        [RuntimeInitializeOnLoadMethod]
         public static void AutoRunInit() {
             ListenGameBeDestroy.AutoInit();
             ListenGameRunState.AutoInit();

@@ -313,9 +313,11 @@ namespace UIFrame.ZeroLottery
                 MaxCode1 = MaxCode;
             }
 
-            if (12 < nowTime1.Hour && nowTime1.Hour < 20)
+            // The count grows with the minutes since the round opened (12:00, or 20:00 for the round
+            // that draws at 12:00 the next day).
+            if (12 <= nowTime1.Hour && nowTime1.Hour < 20)
             {
-                deltaT = (targetTime - nowTime1).TotalMinutes;
+                deltaT = (nowTime1 - nowTime1.Date.AddHours(12)).TotalMinutes;
                 int value = 0;
                 for (int i = 0; i < deltaT; i++)
                 {
@@ -327,7 +329,7 @@ namespace UIFrame.ZeroLottery
             else if (20 <= nowTime1.Hour && nowTime1.Hour < 24)
             {
                 DateTime nowDay = new DateTime(nowTime1.Year, nowTime1.Month, nowTime1.Day, 0, 0, 0);
-                deltaT = (nowDay.AddDays(1) - nowTime1).TotalMinutes;
+                deltaT = (nowTime1 - nowDay.AddHours(20)).TotalMinutes;
                 int value = 0;
                 for (int i = 0; i < deltaT; i++)
                 {
@@ -338,7 +340,7 @@ namespace UIFrame.ZeroLottery
             }
             else
             {
-                deltaT = (new DateTime(nowTime1.Year, nowTime1.Month, nowTime1.Day, 12, 0, 0) - nowTime1).TotalMinutes;
+                deltaT = (nowTime1 - nowTime1.Date.AddHours(-4)).TotalMinutes;
                 int value = 0;
                 for (int i = 0; i < deltaT; i++)
                 {
@@ -434,7 +436,7 @@ namespace UIFrame.ZeroLottery
 
                 return;
             }
-            string code = CommodityMgr.Instance.GetRewardCode(info.GameID.TryParseInt());
+            string code = CommodityMgr.Instance.GetRewardCode(info.GameID);
 
             mUIAttribute.RewardCode.text = code;
             mUIAttribute.NoRewardBtn.ShowCanvasGroup();

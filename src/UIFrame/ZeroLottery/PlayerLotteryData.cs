@@ -151,18 +151,17 @@ namespace UIFrame.ZeroLottery
         }
 
         /// <summary>
-        /// Next draw time from the game clock: hours 1 to 12 give 12:00 today, 13 to 20 give 20:00
-        /// today, and the rest give 12:00 tomorrow; so hour 0 gives 12:00 of the next day, not the
-        /// same day.
+        /// Next draw time from the game clock: hours 0 to 11 give 12:00 today, 12 to 19 give 20:00
+        /// today, and the rest give 12:00 tomorrow.
         /// </summary>
         public override DateTime GetOpenRewardTime()
         {
             DateTime _todayData = GameClock.GetGameTime;
-            if (0 < _todayData.Hour && _todayData.Hour <= 12)
+            if (_todayData.Hour < 12)
             {
                 return new DateTime(_todayData.Year, _todayData.Month, _todayData.Day, 12, 0, 0, 0);
             }
-            else if (12 < _todayData.Hour && _todayData.Hour <= 20)
+            else if (_todayData.Hour < 20)
             {
                 return new DateTime(_todayData.Year, _todayData.Month, _todayData.Day, 20, 0, 0, 0);
             }

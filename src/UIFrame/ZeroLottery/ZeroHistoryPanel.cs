@@ -66,7 +66,7 @@ namespace UIFrame.ZeroLottery
                         zl.CodeAvatar.SetImage(RandomAvatar.GetAvatarOnID(userdata.AvatarID.TryParseInt()));
                         zl.CodeName.text = userdata.Name;
 
-                        zl.Code.text=CommodityMgr.Instance.GetRewardCode(commodity.GameID.TryParseInt());
+                        zl.Code.text=CommodityMgr.Instance.GetRewardCode(commodity.GameID);
                     }
                 }
                 else

@@ -155,10 +155,12 @@ namespace UIFrame.ZeroLottery
 
             DateTime lockTime = mDataSetting.GetLocakDataTime();
             // A stored round time different from the next draw time means a round has ended: it is
-            // archived under its old time with a fresh 10-digit code, then reset.
+            // archived under its old time with a fresh 10-digit code, then a fresh copy of it (read
+            // back from the save) is reset, so the archive keeps its codes.
             if (NowDateTime.Value != lockTime)
             {
                 CommodityTimeDataMgr.AddData(lockTime, GetNewCode(10), mDataSetting.mData);
+                mDataSetting.LoadData();
                 mDataSetting.ResetData();
                 mDataSetting.SaveData();
             }

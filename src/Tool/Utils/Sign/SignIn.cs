@@ -119,7 +119,7 @@ namespace Tool.Utils.Sign
             var ishavesignin = mSignInfoData.mDic_Signin_state.ContainsKey(today);
             // Here the loop flag comes from calendar days since the start, not from how many
             // sign-ins exist.
-            mSigninfo.IsCompleteOnceLoop = ((today - mSignInfoData.StartTime).Days % OrderDistance) > 0;
+            mSigninfo.IsCompleteOnceLoop = ((today - mSignInfoData.StartTime).Days / OrderDistance) > 0;
 
             if (ishavesignin)
             {
@@ -182,7 +182,7 @@ namespace Tool.Utils.Sign
             var oneday = ((today - startTime).Days + 1);
             // Whole cycles already passed; the current window begins that many times OrderDistance
             // days after the start.
-            var cycleNumber = oneday / OrderDistance;
+            var cycleNumber = (oneday - 1) / OrderDistance;
             
             //一个单独的起始第一天（当前循环日期段的起始第一天）判断情况
             DateTime TempDateTime = mSignInfoData.StartTime.Date.AddDays(cycleNumber * OrderDistance);
