@@ -76,3 +76,16 @@ public static class Saves
         return to;
     }
 }
+
+/// <summary>The game's data started in this test process, once, on an empty data folder.</summary>
+public static class InProcess
+{
+    public static readonly string Folder = SaveTests.FreshFolder();
+    public static readonly StaticData Data = Start();
+
+    static StaticData Start()
+    {
+        StaticData.Instance.InitInfo();
+        return StaticData.Instance;
+    }
+}

@@ -6,17 +6,10 @@ using Xunit;
 [Collection("game statics")]
 public class SaveTests
 {
-    /// <summary>The game's own start of its data, once per test run, on an empty data folder.</summary>
-    static readonly string FirstFolder = FreshFolder();
-    static readonly StaticData Started = Start();
+    static string FirstFolder => InProcess.Folder;
+    static StaticData Started => InProcess.Data;
 
-    static StaticData Start()
-    {
-        StaticData.Instance.InitInfo();
-        return StaticData.Instance;
-    }
-
-    static string FreshFolder()
+    internal static string FreshFolder()
     {
         string dir = Path.Combine(Path.GetTempPath(), "quiz-save-" + System.Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);

@@ -76,12 +76,13 @@ public class SidePanelTests
     {
         string Row(int i) => $"click GetFillItem(Clone)[{i}]/ui/getFillBtn/getFillBtn;wait 0.3;look;";
         Play play = From(Main + "click getFillBtn;wait 0.3;look;" + Row(1) + "wait 2;" + Row(0) + "click PopupPanel/ui/ok3Btn/ok3Btn;wait 2;"
-                         + Row(2) + "click GetFillPanel/ui/exitBtn/exitBtn;click getFillBtn;wait 0.3;look", ("Level", 7), ("overLevel", 7));
+                         + Row(2) + "click GetFillPanel/ui/exitBtn/exitBtn;wait 0.2;look;click getFillBtn;wait 0.3;look", ("Level", 7), ("overLevel", 7));
         Assert.Contains("GetFillItem(Clone)[9]/ui/levelInfo/levelInfo", play.Look(0));
         Assert.Contains("tipTF \"请先完成上一档提现任务\"", play.Look(1));
         Assert.Contains("addHBfill3 \"+5.00%\"", play.Look(2));
         Assert.Contains("tipTF \"未满足领取条件\"", play.Look(3));
-        string reopened = play.Look(4);
+        Assert.Contains("getFillBtn/getFillBtn [button]\n  child0\n", play.Look(4));
+        string reopened = play.Look(5);
         Assert.Contains("GetFillItem(Clone)[0]/ui/levelInfo/levelInfo \"通过第5关\"", reopened);
         Assert.Contains("GetFillItem(Clone)[8]/ui/levelInfo/levelInfo \"通过第28关\"", reopened);
         Assert.DoesNotContain("通过第2关", reopened);
