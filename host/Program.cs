@@ -8,6 +8,15 @@ using UnityEngine;
 
 public static class Program
 {
+    /// <summary>The lengths the Main scene gives its array and List fields, by "Type.field".</summary>
+    public static readonly Dictionary<string, int> Lengths = new Dictionary<string, int>
+    {
+        ["SignPanel.btnsSign"] = 7, ["SignPanel.tfsGet"] = 7, ["SignPanel.tfsSelecter"] = 7,
+        ["BaseLotter_zeroPanel.LotterySprites"] = 2, ["BaseLotter_zeroPanel.LotteryBtnTextColors"] = 2,
+        ["UIAttribute.RewardCodeBgSprites"] = 2, ["UIAttribute.CommoditySprites"] = 5, ["UIAttribute.CodeShowArea"] = 6,
+        ["ZeroHistoryPanel.Content"] = 10, ["ZeroLotteryAutoInfo.TextTrans"] = 3, ["MainPanel.peopleBtn"] = 2,
+    };
+
     public static void Main(string[] args)
     {
         int data = Array.IndexOf(args, "--data");
@@ -23,13 +32,7 @@ public static class Program
             new GameObject("RulePanel").AddComponent<RulePanel>().transform.HideCanvasGroup();
             new GameObject("ZerolotteryRewardPanel").AddComponent<ZerolotteryRewardPanel>();
             new GameObject("ZeroLotteryAutoInfo").AddComponent<ZeroLotteryAutoInfo>();
-        }, new Dictionary<string, int>
-        {
-            ["SignPanel.btnsSign"] = 7, ["SignPanel.tfsGet"] = 7, ["SignPanel.tfsSelecter"] = 7,
-            ["BaseLotter_zeroPanel.LotterySprites"] = 2, ["BaseLotter_zeroPanel.LotteryBtnTextColors"] = 2,
-            ["UIAttribute.RewardCodeBgSprites"] = 2, ["UIAttribute.CommoditySprites"] = 5, ["UIAttribute.CodeShowArea"] = 6,
-            ["ZeroHistoryPanel.Content"] = 10, ["ZeroLotteryAutoInfo.TextTrans"] = 3, ["MainPanel.peopleBtn"] = 2,
-        });
+        }, Lengths);
 
         Player.RealTime = true;
         Player.Start(typeof(Main).Assembly, "Splash");

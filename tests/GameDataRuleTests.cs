@@ -56,4 +56,20 @@ public class GameDataRuleTests
         GameData.Instance.RandomLevel();
         Assert.InRange(Info.Level, 1, 29);
     }
+
+    [Fact]
+    public void AFailedVideoGivesNothingAndUsesUpNothing()
+    {
+        Info.indexSign = 0;
+        Info.timeLastSign = System.DateTime.Now.AddDays(-1);
+        UIManager.Instance.Show<SignPanel>();
+        UnityEngine.Player.Step();
+        Services.AdNetwork.FailNextVideo = true;
+        UnityEngine.Player.Execute("click SignPanel/ui/btnSign/btnSign");
+        Assert.Equal(0, Info.indexSign);
+        Assert.NotEqual(System.DateTime.Now.DayOfYear, Info.timeLastSign.DayOfYear);
+        UnityEngine.Player.Execute("click SignPanel/ui/btnSign/btnSign");
+        Assert.Equal(1, Info.indexSign);
+        UnityEngine.Player.Execute("click SignPanel/ui/backBtn/backBtn");
+    }
 }

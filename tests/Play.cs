@@ -85,6 +85,10 @@ public static class InProcess
 
     static StaticData Start()
     {
+        // The panels get the lengths the Main scene gives, in a scene of their own.
+        UnityEngine.Player.RegisterScene("Panels", () => { }, Program.Lengths);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Panels");
+        UnityEngine.Player.Step();
         StaticData.Instance.InitInfo();
         return StaticData.Instance;
     }
