@@ -72,4 +72,18 @@ public class GameDataRuleTests
         Assert.Equal(1, Info.indexSign);
         UnityEngine.Player.Execute("click SignPanel/ui/backBtn/backBtn");
     }
+
+    [Fact]
+    public void TheWheelTurnsAndStopsOnTheDrawnSlot()
+    {
+        var wheel = (UnityEngine.RectTransform)new UnityEngine.GameObject("wheel").transform;
+        bool stopped = false;
+        wheel.StartTurn(0, 2, true, 3, () => stopped = true);
+        UnityEngine.Player.Wait(1);
+        Assert.False(stopped);
+        Assert.NotEqual(0, wheel.eulerAngles.z);
+        UnityEngine.Player.Wait(1.1f);
+        Assert.True(stopped);
+        Assert.Equal(-180, wheel.eulerAngles.z % 360, 3);
+    }
 }
