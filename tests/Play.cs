@@ -43,10 +43,6 @@ public sealed class Play
     }
 
     public string Save => File.ReadAllText(Path.Combine(Data, "persistentInfo.json"));
-
-    /// <summary>The line of the look that ends the path with name.</summary>
-    public static string Line(string look, string name) =>
-        look.Split('\n').FirstOrDefault(l => l.Contains("/" + name + " ") || l.Contains("/" + name + "[") || l.TrimStart().StartsWith(name + " ")) ?? "";
 }
 
 /// <summary>Saved games to start from: each play gets a copy in a fresh folder.</summary>

@@ -144,7 +144,6 @@ namespace UnityEngine
                 });
             else if (y is IEnumerator nested)
             {
-                var inner = new Coroutine(nested);
                 EveryFrame(() =>
                 {
                     bool going = false;
