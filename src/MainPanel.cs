@@ -375,9 +375,9 @@ public class MainPanel : UIBase
 
     public bool CanFill()
     {
-        // Reads GetFillPanel's item children, so that panel must already have built its content
-        // for a true result.
+        // Reads GetFillPanel's item children, so their list is built here when the panel has none yet.
         GetFillPanel c=UIManager.Instance.GetBase<GetFillPanel>();
+        if (c.content.childCount == 0) c.Init();
         for (int i = 0; i < c.content.childCount; i++)
         {
             // Strictly greater than: a fill unlocked at level 10 is flagged only from level 11.
