@@ -12,7 +12,7 @@ public class LimitGetScript : MonoBehaviour
     public GameObject getImg;
     public GameObject daoImg;
     public GameObject part;
-    public static int backTime;
+    public int backTime;
     void Start()
     {
         limitBt.onClick.AddListener(LimitClick);

@@ -23,6 +23,7 @@ public class SidePanelTests
         Assert.Contains("ysText \"0.00%\"", main);
         Assert.Contains("signRed/signRed\n", main);
         Assert.Contains("petBtn/petBtn [button]\n  child0\n", main);
+        Assert.Contains("getFillBtn/getFillBtn [button]\n  child0\n", main);
         Assert.Contains("getFillBtn/getFillBtn [button]\n  child0\n", play.Look(1));
         Assert.Contains("SignPanel/ui/btnSign/btnSign [button]", play.Look(2));
         Assert.Contains("PetPanel/ui/money/money", play.Look(3));
@@ -157,9 +158,11 @@ public class SidePanelTests
     public void TheLimitedEnvelopeCountsDownThenPaysAndRestarts()
     {
         const string Button = "click limitGetScript1/ui/limitBt/limitBt;wait 0.3;look;";
-        Play play = From("wait 4;look;" + Button + "wait 8;" + Button + "wait 2;look;click threeBtn;wait 0.3;look;click PopupPanel/ui/ok1Btn/ok1Btn;wait 0.3;look",
+        Play play = From("wait 4;look;wait 2;" + Button + "wait 8;" + Button + "wait 2;look;click threeBtn;wait 0.3;look;click PopupPanel/ui/ok1Btn/ok1Btn;wait 0.3;look",
             ("initDownTime", 3), ("timeBagNum", 5));
-        Assert.Contains("limitGetScript1/ui/lTF/lTF \"00:0", play.Look(0));
+        int Left(int look, int button) => int.Parse(System.Text.RegularExpressions.Regex.Match(play.Look(look), $"limitGetScript{button}/ui/lTF/lTF \"00:0(\\d)\"").Groups[1].Value);
+        Assert.InRange(Left(0, 1) - Left(1, 1), 2, 3);
+        Assert.Equal(Left(1, 1), Left(1, 2));
         Assert.Contains("tipTF \"正在CD中，请时间到后再领取\"", play.Look(1));
         Assert.Contains("LimitPanel/ui/hbNum/hbNum \"400\"", play.Look(2));
         Assert.DoesNotContain("getBtn", play.Look(2));
