@@ -43,12 +43,12 @@ public class UtilityTests
         var asked = new List<(string Path, float At)>();
         Task.Run(() =>
         {
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < 3; i++)
             {
                 HttpListenerContext c = server.GetContext();
                 lock (asked) asked.Add((c.Request.Url.AbsolutePath, Time.time));
                 c.Response.StatusCode = i == 0 ? 500 : 200;
-                byte[] body = System.Text.Encoding.UTF8.GetBytes(i == 0 ? "busy" : "1600000000000");
+                byte[] body = System.Text.Encoding.UTF8.GetBytes(new[] { "busy", "1600000000000", "1700000000000" }[i]);
                 c.Response.OutputStream.Write(body, 0, body.Length);
                 c.Response.Close();
             }
@@ -61,16 +61,28 @@ public class UtilityTests
             int failures = 0;
             clock.ServerDataFaild.Subscribe(failed => failures += failed ? 1 : 0);
             clock.GetDataFromServer();
-            for (var wall = System.Diagnostics.Stopwatch.StartNew(); clock.ServerDateTime.Value.Year != 2020 && wall.Elapsed.TotalSeconds < 10;)
+            void AwaitServer(int year)
             {
-                Player.Step();
-                System.Threading.Thread.Sleep(1);
+                for (var wall = System.Diagnostics.Stopwatch.StartNew(); clock.ServerDateTime.Value.Year != year && wall.Elapsed.TotalSeconds < 10;)
+                {
+                    Player.Step();
+                    System.Threading.Thread.Sleep(1);
+                }
             }
+            AwaitServer(2020);
             Assert.Equal(1, failures);
             Assert.Equal(2, asked.Count);
             Assert.All(asked, a => Assert.Equal("/api/apps/game/timestamp.action", a.Path));
             Assert.True(asked[1].At - asked[0].At >= 1f);
             Assert.InRange((clock.NowTime - new DateTime(2020, 9, 13, 12, 26, 40, DateTimeKind.Utc).ToLocalTime()).TotalSeconds, 0, 2);
+            double before = clock.NowTimeStamp;
+            System.Threading.Thread.Sleep(3000);
+            Assert.InRange(clock.NowTimeStamp - before, 2000, 4000);
+
+            // A server that answers at once sets the clock too.
+            clock.GetDataFromServer();
+            AwaitServer(2023);
+            Assert.InRange((clock.NowTime - new DateTime(2023, 11, 14, 22, 13, 20, DateTimeKind.Utc).ToLocalTime()).TotalSeconds, 0, 2);
         }
         finally
         {

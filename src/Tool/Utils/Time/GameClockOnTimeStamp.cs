@@ -59,6 +59,7 @@ namespace Tool.Utils.Time
 
         public void GetDataFromServer() {
             Debug.Log("从服务器请求数据");
+            ServerDataSuccess.Value = false;
             MUniRxWWWRequest.AutoInit();
             MUniRxWWWRequest.Instance.GetWWW("http://game.example/api/apps/game/timestamp.action", (time,isSuccess) =>
             {
@@ -87,10 +88,11 @@ namespace Tool.Utils.Time
             });
         }
         /// <summary>
-        /// Every call starts a new thread; nothing here stops an older one.
+        /// Sets the clock to the fetched time; the thread is started once and goes on ticking it.
         /// </summary>
         public void StartAutoReckon() {
             NowTimeStamp = ServerDateTime.Value.DateTimeToTimeStampOnMillisecons();
+            if (mClockThread != null) return;
             mClockThread = new System.Threading.Thread(AutoRunTime) { IsBackground = true };
             mClockThread.Start();
         }
