@@ -10,7 +10,7 @@ using UIFrame.ZeroLottery;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 7: the zero-cost lottery, played from the first scene.</summary>
+/// <summary>The zero-cost lottery, played from the first scene.</summary>
 public class LotteryTests
 {
     const string Open = "wait 4;click zeroLotteryBtn;wait 1;";
@@ -61,7 +61,7 @@ public class LotteryTests
     {
         DateTime before = DateTime.Now;
         string data = WithCodes((2, 1, new[] { "12121212", "34343434" }));
-        Play play = Play.Run(Open + "click LotteryingContent/ListItem(Clone)[0];wait 0.5;look;click MyLotteryBtn;wait 0.5;"
+        Play play = Play.Run(Open + "click LotteryingContent/ListItem(Clone)[0];wait 0.5;look;wait 61;look;click MyLotteryBtn;wait 0.5;"
                              + "click MyLotteryContet/ListItem(Clone)[5];wait 0.5;look;click CommodityInfoPanel/ui/signBtn/signBtn;wait 0.5;look",
             Saves.Copy(data, ("iphoneSign", new[] { "11112222", "33334444" }), ("iphoneTurn", new[] { "55556666" })));
         string open = play.Look(0);
@@ -69,20 +69,22 @@ public class LotteryTests
         Assert.Contains("RewardCode/RewardCode \"待公布\"", open);
         Assert.Contains("CommodityInfoPanel/ui/signBtn/signBtn [button]", open);
         Assert.Contains("CommodityInfoPanel/ui/turnBtn/turnBtn [button]", open);
-        // Issued so far: each minute since the round opened (12:00, or 20:00 the day before) adds 100-199 in the
-        // afternoon round, 75-104 in the night one.
-        int issued = int.Parse(Regex.Match(open, "已发出(\\d+)张奖卷").Groups[1].Value);
-        DateTime opened = PrevDraw(NextDraw(before));
-        (int lo, int hi) = opened.Hour == 12 ? (100, 200) : (75, 105);
-        Assert.InRange(issued, lo * (int)(before - opened).TotalMinutes, Math.Min(hi * ((int)(DateTime.Now - opened).TotalMinutes + 1), 100800));
+        // Issued on a fresh folder: each minute left until 20:00 adds 100-199 (at most 100800) from 12:00, each minute
+        // left until 12:00 or midnight 75-104 (at most 96000) otherwise; a later look never shows fewer.
+        int Issued(string look) => int.Parse(Regex.Match(look, "已发出(\\d+)张奖卷").Groups[1].Value);
+        static DateTime End(DateTime t) => t.Hour < 12 ? t.Date.AddHours(12) : t.Hour < 20 ? t.Date.AddHours(20) : t.Date.AddDays(1);
+        int Left(DateTime t) => (int)Math.Ceiling((End(before) - t).TotalMinutes);
+        (int lo, int hi, int max) = End(before).Hour == 20 ? (100, 199, 100800) : (75, 104, 96000);
+        Assert.InRange(Issued(open), lo * Left(DateTime.Now), Math.Min(hi * Left(before), max));
+        Assert.True(Issued(play.Look(1)) >= Issued(open));
 
-        string past = play.Look(1);
+        string past = play.Look(2);
         Assert.Contains("CodeShowArea/Item[0] image=RewardCodeBgSprites\n  Text \"12121212\"", past);
         Assert.Contains("CodeShowArea/Item[1] image=RewardCodeBgSprites\n  Text \"34343434\"", past);
         Assert.Contains("CountDownTime/CountDownTime \"\"", past);
         Assert.Matches("RewardCode/RewardCode \"\\d{8}\"", past);
 
-        string tickets = play.Look(2);
+        string tickets = play.Look(3);
         Assert.Contains("paperInfo \"签到获得了2张抽奖券\"", tickets);
         Assert.Contains("awardPaper(Clone)[0]/ui/num/num \"11112222\"", tickets);
         Assert.Contains("awardPaper(Clone)[1]/ui/num/num \"33334444\"", tickets);
@@ -165,7 +167,7 @@ public class LotteryTests
     }
 }
 
-/// <summary>Issue 7's rules at a draw time: the game's clock is set just before the draw, then just after it.</summary>
+/// <summary>The lottery's rules at a draw time: the game's clock is set just before the draw, then just after it.</summary>
 [Collection("game statics")]
 public class LotteryRuleTests
 {

@@ -313,11 +313,9 @@ namespace UIFrame.ZeroLottery
                 MaxCode1 = MaxCode;
             }
 
-            // The count grows with the minutes since the round opened (12:00, or 20:00 for the round
-            // that draws at 12:00 the next day).
             if (12 <= nowTime1.Hour && nowTime1.Hour < 20)
             {
-                deltaT = (nowTime1 - nowTime1.Date.AddHours(12)).TotalMinutes;
+                deltaT = (targetTime - nowTime1).TotalMinutes;
                 int value = 0;
                 for (int i = 0; i < deltaT; i++)
                 {
@@ -329,7 +327,7 @@ namespace UIFrame.ZeroLottery
             else if (20 <= nowTime1.Hour && nowTime1.Hour < 24)
             {
                 DateTime nowDay = new DateTime(nowTime1.Year, nowTime1.Month, nowTime1.Day, 0, 0, 0);
-                deltaT = (nowTime1 - nowDay.AddHours(20)).TotalMinutes;
+                deltaT = (nowDay.AddDays(1) - nowTime1).TotalMinutes;
                 int value = 0;
                 for (int i = 0; i < deltaT; i++)
                 {
@@ -340,7 +338,7 @@ namespace UIFrame.ZeroLottery
             }
             else
             {
-                deltaT = (nowTime1 - nowTime1.Date.AddHours(-4)).TotalMinutes;
+                deltaT = (new DateTime(nowTime1.Year, nowTime1.Month, nowTime1.Day, 12, 0, 0) - nowTime1).TotalMinutes;
                 int value = 0;
                 for (int i = 0; i < deltaT; i++)
                 {
