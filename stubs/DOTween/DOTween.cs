@@ -45,17 +45,7 @@ namespace DG.Tweening
             Engine.EveryFrame(Tick);
         }
 
-        public bool IsActive() => !killed;
-
-        public void Kill(bool complete = false)
-        {
-            if (killed) return;
-            killed = true;
-            if (!complete) return;
-            if (!started) startup?.Invoke();
-            apply(Eased(1));
-            onComplete?.Invoke();
-        }
+        public void Kill() => killed = true;
 
         private bool Tick()
         {
@@ -101,8 +91,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 case Ease.InBack: return t * t * ((s + 1) * t - s);
                 case Ease.OutBack:
                     float u = t - 1;

@@ -19,13 +19,6 @@ namespace Crosstales.RTVoice.Model
         public string Culture;
         public Gender Gender;
 
-        public Voice(string name, string culture, Gender gender = Gender.UNKNOWN)
-        {
-            Name = name;
-            Culture = culture;
-            Gender = gender;
-        }
-
         public override string ToString() => Name + " (" + Culture + ")";
     }
 }

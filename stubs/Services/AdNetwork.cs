@@ -2,7 +2,6 @@
 // No ads are served here: a rewarded video counts as watched and calls back at once; the other
 // kinds are logged. A test may set FailNextVideo so the next rewarded video fails.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Services
@@ -11,11 +10,6 @@ namespace Services
     {
         /// <summary>When set, the next rewarded video fails (not watched, fail callback) and the flag clears.</summary>
         public static bool FailNextVideo;
-
-        /// <summary>Every ad shown, in order, e.g. "rewarded qd_video", "interstitial exit_game", "banner hide".</summary>
-        public static readonly List<string> Shown = new List<string>();
-
-        public static bool BannerVisible { get; private set; }
 
         public static void ShowRewardedVideo(string placement, Action watched, Action failed)
         {
@@ -37,13 +31,11 @@ namespace Services
 
         public static void ShowBanner()
         {
-            BannerVisible = true;
             Record("banner show");
         }
 
         public static void HideBanner()
         {
-            BannerVisible = false;
             Record("banner hide");
         }
 
@@ -58,7 +50,6 @@ namespace Services
 
         static void Record(string ad)
         {
-            Shown.Add(ad);
             Debug.Log("[ad] " + ad);
         }
     }

@@ -67,7 +67,7 @@ namespace UniRx
         public IDisposable Subscribe(IObserver<T> observer) => subscribe(observer) ?? Disposable.Empty;
     }
 
-    public class ReactiveProperty<T> : IObservable<T>, IDisposable
+    public class ReactiveProperty<T> : IObservable<T>
     {
         private readonly List<IObserver<T>> observers = new List<IObserver<T>>();
         private T value;
@@ -100,11 +100,6 @@ namespace UniRx
             {
                 lock (observers) observers.Remove(observer);
             });
-        }
-
-        public void Dispose()
-        {
-            lock (observers) observers.Clear();
         }
 
         public override string ToString() => value == null ? "(null)" : value.ToString();
@@ -165,12 +160,6 @@ namespace UniRx
     {
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext) =>
             source.Subscribe(new ActionObserver<T>(onNext));
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError) =>
-            source.Subscribe(new ActionObserver<T>(onNext, onError));
-
-        public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext, Action<Exception> onError, Action onCompleted) =>
-            source.Subscribe(new ActionObserver<T>(onNext, onError, onCompleted));
     }
 
     public static class DisposableExtensions

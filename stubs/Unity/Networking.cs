@@ -13,23 +13,17 @@ namespace UnityEngine.Networking
         public string text { get; internal set; }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public class UnityWebRequest : IDisposable
     {
         private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         public string url { get; }
-        public string method { get; } = "GET";
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
-        public bool isDone { get; private set; }
         public bool isHttpError { get; private set; }
         public bool isNetworkError { get; private set; }
         public string error { get; private set; }
-        public long responseCode { get; private set; }
 
         public UnityWebRequest(string url) => this.url = url;
 
@@ -49,7 +43,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             Task<HttpResponseMessage> task = client.GetAsync(Resolve(url));
             Engine.EveryFrame(() =>
             {
@@ -62,15 +56,13 @@ namespace UnityEngine.Networking
                 else
                 {
                     HttpResponseMessage r = task.Result;
-                    responseCode = (long)r.StatusCode;
                     downloadHandler.text = r.Content.ReadAsStringAsync().Result;
                     if (!r.IsSuccessStatusCode)
                     {
                         isHttpError = true;
-                        error = $"HTTP/1.1 {responseCode} {r.ReasonPhrase}";
+                        error = $"HTTP/1.1 {(int)r.StatusCode} {r.ReasonPhrase}";
                     }
                 }
-                isDone = true;
                 op.isDone = true;
                 return false;
             });

@@ -1,9 +1,9 @@
 // Stand-in for the Unity engine's object model (UnityEngine.Object, GameObject, Component, Behaviour,
 // MonoBehaviour, Transform, RectTransform): a scene tree with activation, the Awake/Start/Update/
 // OnDestroy lifecycle (run by Engine), deferred Destroy, Instantiate, Invoke and coroutines on the
-// simulated clock, and layout rules 2-4 of DESIGN.md (GetComponent adds a missing component,
-// GetChild/Find add a missing child, Instantiate copies names, active states, component types and
-// children).
+// simulated clock, and layout rules 2-4 of README.md's Layout section (GetComponent adds a missing
+// component, GetChild/Find add a missing child, Instantiate copies names, active states, component
+// types and children).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,7 +34,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, false);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
 
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
@@ -93,8 +92,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         internal bool layoutContainer; // made by layout rule 1; not copied by Instantiate
         internal readonly List<Action> onDestroyed = new List<Action>();
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name)
         {
@@ -223,7 +220,6 @@ namespace UnityEngine
         public GameObject gameObject => owner;
         public virtual Transform transform => owner.transform;
         public override string name { get => owner.name; set => owner.name = value; }
-        public string tag { get; set; } = "Untagged";
 
         public T GetComponent<T>() => owner.GetComponent<T>();
         public Component GetComponent(Type type) => owner.GetComponent(type);
@@ -256,10 +252,8 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.ScheduleInvoke(this, methodName, time, repeatRate);
 
-        public void CancelInvoke() => Engine.CancelInvokes(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvokes(this, methodName);
         public bool IsInvoking() => Engine.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -274,20 +268,11 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine co)
-        {
-            if (co == null) return;
-            co.stopped = true;
-            coroutines.Remove(co);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (Coroutine co in coroutines) co.stopped = true;
             coroutines.Clear();
         }
-
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -299,7 +284,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 eulerAngles { get; set; }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 
         /// <summary>The parent's position plus the local position (no rotation or scale).</summary>
         public Vector3 position
@@ -359,20 +343,11 @@ namespace UnityEngine
             return current;
         }
 
-        public int GetSiblingIndex() => parentTransform == null ? Engine.Roots.IndexOf(gameObject) : parentTransform.children.IndexOf(this);
-
         public void SetAsLastSibling()
         {
             if (parentTransform == null) return;
             parentTransform.children.Remove(this);
             parentTransform.children.Add(this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            if (parentTransform == null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Insert(0, this);
         }
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();

@@ -28,8 +28,6 @@ namespace UnityEngine
         /// <summary>Pace frames to the wall clock (30 a second), as the game runs on a device.</summary>
         public static bool RealTime { get; set; }
 
-        public static bool HasQuit => Engine.Quitting;
-
         /// <summary>A scene: how to build its objects, and the array/List lengths by "Type.field".</summary>
         public static void RegisterScene(string name, Action build, IDictionary<string, int> lengths = null)
         {

@@ -13,26 +13,18 @@ namespace UnityEngine
     public static class Time
     {
         public static float time => (float)Engine.Now;
-        public static float unscaledTime => (float)Engine.Now;
         public static float deltaTime => Engine.DeltaTime;
-        public static float unscaledDeltaTime => Engine.DeltaTime;
-        public static int frameCount => Engine.FrameCount;
-        public static float timeScale { get; set; } = 1;
     }
 
     public static class Random
     {
         private static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) => rng = new System.Random(seed);
-
         /// <summary>Integers: min inclusive, max exclusive (min when they are equal).</summary>
         public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
 
         /// <summary>Floats: both ends inclusive.</summary>
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-
-        public static float value => (float)rng.NextDouble();
     }
 
     public static class Debug
@@ -70,14 +62,9 @@ namespace UnityEngine
         internal static void EndFrame() => down.Clear();
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, LinuxPlayer }
-
     public static class Application
     {
         public static string persistentDataPath { get; set; } = Path.GetFullPath("save");
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static int targetFrameRate { get; set; } = 30;
 
         /// <summary>Calls OnApplicationQuit on every script; the player loop then stops.</summary>
         public static void Quit() => Engine.Quit();
@@ -107,11 +94,6 @@ namespace UnityEngine
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(file, Newtonsoft.Json.JsonConvert.SerializeObject(values));
         }
-
-        public static string GetString(string key, string defaultValue = "") =>
-            Values.TryGetValue(key, out string v) ? v : defaultValue;
-
-        public static bool HasKey(string key) => Values.ContainsKey(key);
     }
 
     public static class Screen
@@ -120,10 +102,7 @@ namespace UnityEngine
         public static int height => 1920;
     }
 
-    public class Camera : Behaviour
-    {
-        public static Camera main => null;
-    }
+    public class Camera : Behaviour { }
 
     public static class RectTransformUtility
     {
@@ -144,14 +123,10 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public string state { get; private set; }
-        public void Play(string stateName) => state = stateName;
+        public void Play(string stateName) { }
     }
 
-    public class AudioSource : Behaviour
-    {
-        public float volume { get; set; } = 1;
-    }
+    public class AudioSource : Behaviour { }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
@@ -163,14 +138,11 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
-    public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
-
     /// <summary>The player calls every static method with this attribute once, before the first scene.</summary>
     [AttributeUsage(AttributeTargets.Method)]
     public class RuntimeInitializeOnLoadMethodAttribute : Attribute
     {
         public RuntimeInitializeOnLoadMethodAttribute() { }
-        public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
     }
 
     public class YieldInstruction { }
@@ -192,8 +164,6 @@ namespace UnityEngine
     public class AsyncOperation : CustomYieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation { get; set; } = true;
         public override bool keepWaiting => !isDone;
     }
 

@@ -7,31 +7,17 @@ using System.Collections.Generic;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public class UnityEvent
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void RemoveAllListeners() => listeners.Clear();
 
         /// <summary>Calls the listeners in order; one that throws is logged and the rest still run.</summary>
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray()) Engine.Safe(() => call());
-        }
-    }
-
-    public class UnityEvent<T0>
-    {
-        private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
-
-        public void Invoke(T0 arg)
-        {
-            foreach (UnityAction<T0> call in listeners.ToArray()) Engine.Safe(() => call(arg));
         }
     }
 }
@@ -53,7 +39,6 @@ namespace UnityEngine.UI
         private Material mat;
         public Color color { get; set; } = Color.white;
         public RectTransform rectTransform => (RectTransform)transform;
-        public bool raycastTarget { get; set; } = true;
 
         public Material material
         {
@@ -80,7 +65,6 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
     }
 
     public class Selectable : Behaviour
