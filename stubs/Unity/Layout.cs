@@ -1,8 +1,8 @@
-// Stand-in for what Unity's scene and prefab files would hold (layout rule 1 of DESIGN.md): when a
-// game script is added, before its Awake, each public or [SerializeField] field (and those of its
-// [Serializable] class fields, recursively) that holds no value gets one. A component or GameObject
-// field gets a new object named after the field, with that component, inside a holder object of its
-// own; the holders sit in one container child "ui" of the script's object (so the object's own
+// Stand-in for what Unity's scene and prefab files would hold (layout rule 1 of README.md's Layout
+// section): when a game script is added, before its Awake, each public or [SerializeField] field (and
+// those of its [Serializable] class fields, recursively) that holds no value gets one. A component or
+// GameObject field gets a new object named after the field, with that component, inside a holder object
+// of its own; the holders sit in one container child "ui" of the script's object (so the object's own
 // GetChild(0), GetChild(1)... stay free for the code that asks for them). A Sprite field gets a blank
 // sprite. An array or List field gets the length the scene gives for "Type.field", else none; a
 // Transform field gets as many blank children as the scene gives.
