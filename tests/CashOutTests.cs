@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Issue 5: the new-player guide and the cash-out screen, played from the first scene.</summary>
+/// <summary>The new-player guide and the cash-out screen, played from the first scene.</summary>
 public class CashOutTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 6, job 18: the cash panel, opened the one way the game's code offers.</summary>
+/// <summary>The cash panel, opened the one way the game's code offers.</summary>
 [Collection("game statics")]
 public class CashPanelTests
 {

@@ -4,7 +4,7 @@ using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-/// <summary>Issue 8, played from the first scene: the daily reset, playtime and the music.</summary>
+/// <summary>The daily reset, playtime and the music, played from the first scene.</summary>
 public class DailyTests
 {
     static string Today => DateTime.Now.Year + "_" + DateTime.Now.Month + "_" + DateTime.Now.Day;

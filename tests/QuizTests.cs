@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Issue 4: the quiz, played from the first scene by a player past the guide.</summary>
+/// <summary>The quiz, played from the first scene by a player past the guide.</summary>
 public class QuizTests
 {
     const string Start = "wait 4;click startGame;wait 0.5;";

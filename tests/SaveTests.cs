@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 2: the tables load and the save is written, read back, and replaced when its version differs.</summary>
+/// <summary>The tables load and the save is written, read back, and replaced when its version differs.</summary>
 [Collection("game statics")]
 public class SaveTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Issue 6: the main panel and the side panels, played from the first scene by a player past the guide.</summary>
+/// <summary>The main panel and the side panels, played from the first scene by a player past the guide.</summary>
 public class SidePanelTests
 {
     const string Main = "wait 4;click YaSuiPanel/ui/exitBtn/exitBtn;wait 0.2;";

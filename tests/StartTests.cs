@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-/// <summary>Issue 3: the launch and the WeChat login, played from the first scene.</summary>
+/// <summary>The launch and the WeChat login, played from the first scene.</summary>
 public class StartTests
 {
     const string ToLogin = "wait 4;look;click loginBtn;wait 1;look";

@@ -16,7 +16,7 @@ using UniRx;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 8: the clock, timers, sign-in, speech and widgets, called directly and run on frames.</summary>
+/// <summary>The clock, timers, sign-in, speech and widgets, called directly and run on frames.</summary>
 [Collection("game statics")]
 public class UtilityTests
 {
