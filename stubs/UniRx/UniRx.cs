@@ -45,19 +45,12 @@ namespace UniRx
     internal sealed class ActionObserver<T> : IObserver<T>
     {
         private readonly Action<T> onNext;
-        private readonly Action<Exception> onError;
-        private readonly Action onCompleted;
 
-        public ActionObserver(Action<T> onNext, Action<Exception> onError = null, Action onCompleted = null)
-        {
-            this.onNext = onNext;
-            this.onError = onError;
-            this.onCompleted = onCompleted;
-        }
+        public ActionObserver(Action<T> onNext) => this.onNext = onNext;
 
         public void OnNext(T value) => onNext(value);
-        public void OnError(Exception error) => (onError ?? (e => Debug.LogException(e)))(error);
-        public void OnCompleted() => onCompleted?.Invoke();
+        public void OnError(Exception error) => Debug.LogException(error);
+        public void OnCompleted() { }
     }
 
     internal sealed class AnonymousObservable<T> : IObservable<T>
