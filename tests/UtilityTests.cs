@@ -217,8 +217,8 @@ public class UtilityTests
 
         arrived.Clear();
         AnimationOnScripts.CoinFlyAni_UI(coins, Vector3.zero, new Vector3(-500, 0, 0), out float delay, out float duration, arrived.Add, () => done++);
-        Assert.Equal((1.55f, 1.55f * 3 * 0.03f), (delay, duration));
-        Player.Wait(1.7f);
+        Assert.Equal((1.55f, 1.55f + 2 * 0.03f), (delay, duration));
+        Player.Wait(duration + 0.1f);
         Assert.Equal(coins, arrived);
         Assert.Equal(2, done);
         coins.ForEach(c => UnityEngine.Object.Destroy(c.gameObject));

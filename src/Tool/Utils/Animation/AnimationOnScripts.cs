@@ -59,8 +59,9 @@ namespace Tool.Utils.Animation
         public static void CoinFlyAni_UI(List<Transform> mlist, Vector3 startPos, Vector3 endPos,out float delayTime,out float durationTime,Action<Transform> mtranCallback,Action onComplete) {
             // Each coin takes 0.3 + 0.75 + 0.5 = 1.55 seconds with the default pause.
             delayTime = OneMove + TwoMove + DelayTime;
-            // With 10 coins this gives 1.55 × 10 × 0.03 = 0.465.
-            durationTime = delayTime * mlist.Count * EveyrTimeDis;
+            // The last coin leaves (count - 1) × 0.03 seconds after the first: with 10 coins
+            // 1.55 + 9 × 0.03 = 1.82.
+            durationTime = delayTime + (mlist.Count - 1) * EveyrTimeDis;
             
             for (int i = 0; i < mlist.Count; i++)
             {
