@@ -74,7 +74,7 @@ public class GoldAni : MonoBehaviour
         {
             rec.DOMove(endPos, 1f).SetEase(Ease.InBack).OnComplete(() =>
                 //淡化消失
-                aImage.GetComponent<Image>().DOFade(0.9f, 0.2f).OnComplete(() =>
+                aImage.GetComponent<Image>().DOFade(0f, 0.2f).OnComplete(() =>
                     {
                         Destroy(aImage);
                     })
