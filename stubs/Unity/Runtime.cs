@@ -181,7 +181,7 @@ namespace UnityEngine
     }
 
     /// <summary>No Java here: each call is logged.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : System.IDisposable
     {
         protected readonly string className;
         public AndroidJavaObject(string className, params object[] args) => this.className = className;
@@ -196,6 +196,8 @@ namespace UnityEngine
                 return (T)(object)new AndroidJavaObject(className + "." + methodName);
             return default;
         }
+
+        public void Dispose() { }
 
         private static string Describe(object a) =>
             a is System.Collections.IEnumerable e && !(a is string) ? "[" + string.Join(", ", e.Cast<object>()) + "]" : a?.ToString() ?? "null";
