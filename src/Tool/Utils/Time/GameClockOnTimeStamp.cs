@@ -98,12 +98,16 @@ namespace Tool.Utils.Time
         }
 
         void AutoRunTime() {
+            System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+            long last = 0;
             while (true)
             {
-                // Uses Sleep(1000), so time spent inside the loop itself is not counted and the
-                // clock can fall slowly behind.
+                // Adds the time that really passed since the last tick, so the sleep's overshoot and
+                // the loop's own time are counted and the clock does not fall behind.
                 System.Threading.Thread.Sleep(1000);
-                NowTimeStamp += 1000;
+                long now = watch.ElapsedMilliseconds;
+                NowTimeStamp += now - last;
+                last = now;
                 // This value is set on the background thread, so subscribers are also called
                 // there.
                 Unrix_NowTimeStamp.Value = NowTimeStamp;
