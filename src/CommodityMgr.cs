@@ -507,13 +507,14 @@ public class CommodityMgr
     private static string GetDateTimeStr(DateTime time)
     {
         DateTime t = time;
-        // No padding or separators, so month 3, day 5 at 20:00 gives the year followed by "3520".
-        return $"{t.Year}{t.Month}{t.Day}{t.Hour}";
+        // Two digits each for month, day and hour, so month 3, day 5 at 20:00 gives the year
+        // followed by "030520", and no two draws share the string.
+        return $"{t.Year}{t.Month:00}{t.Day:00}{t.Hour:00}";
     }
 
     private static string GetGameID(DateTime time, int id)
     {
-        // The config id is appended, so id 7 in that draw gives the year followed by "35207".
+        // The config id is appended, so id 7 in that draw gives the year followed by "0305207".
         return GetDateTimeStr(time) + id;
     }
 

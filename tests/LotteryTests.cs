@@ -214,4 +214,17 @@ public class LotteryRuleTests
             clock.NowTimeStamp -= shift;
         }
     }
+
+    [Fact]
+    public void DrawsOfOneYearKeepGameIDsOfTheirOwn()
+    {
+        // A save from January 11 of last year catches up to now, past January 12 and November 2.
+        SaveTests.FreshFolder();
+        int y = GameClock2.GameClock.ServerDateTime.Value.Year - 1;
+        var round = new List<CommodityAttribute> { new CommodityAttribute { Time = new DateTime(y, 1, 11, 20, 0, 0).ToString() } };
+        SaveGame.Save("GAME_CommodityMgr_Localkey", new CommodityMgr.MData { mDic = new Dictionary<int, List<CommodityAttribute>> { [1] = round } });
+        var mgr = new CommodityMgr();
+        CommodityAttribute nov2 = mgr.GetDataOnIndex(2 * (new DateTime(y, 11, 2) - new DateTime(y, 1, 11)).Days)[0];
+        Assert.Equal(new DateTime(y, 11, 2, 12, 0, 0).ToString(), mgr.GetData(nov2.GameID).Time);
+    }
 }
