@@ -208,6 +208,8 @@ public class LotteryRuleTests
             Assert.Empty(lottery.GetData(1).LotteryCode);
             Assert.Equal(codes, CommodityTimeDataMgr.GetDataOnTime(draw, 1, out string code).LotteryCode);
             Assert.Matches("^\\d{10}$", code);
+            Player.Wait(1.5f);
+            Assert.StartsWith(next.Hour == 20 ? "479:5" : "959:5", lottery.CountTimeStrShow.Value);
         }
         finally
         {

@@ -156,7 +156,8 @@ namespace UIFrame.ZeroLottery
             DateTime lockTime = mDataSetting.GetLocakDataTime();
             // A stored round time different from the next draw time means a round has ended: it is
             // archived under its old time with a fresh 10-digit code, then a fresh copy of it (read
-            // back from the save) is reset, so the archive keeps its codes.
+            // back from the save) is reset, so the archive keeps its codes. Either way the countdown
+            // to the next draw is set below.
             if (NowDateTime.Value != lockTime)
             {
                 CommodityTimeDataMgr.AddData(lockTime, GetNewCode(10), mDataSetting.mData);
@@ -164,7 +165,6 @@ namespace UIFrame.ZeroLottery
                 mDataSetting.ResetData();
                 mDataSetting.SaveData();
             }
-            else
             {
                 DateTime nowDate = GameClock.GetGameTime;
                 DateTime refreshDate = NowDateTime.Value;
