@@ -145,15 +145,14 @@ public class LotterZeroOverride1 : BaseLotterZero
 
             MSetIitem(info.GameID, item);
             
-            // Every build adds a new subscription that is never disposed, so destroyed rows from
-            // earlier builds still receive UpdateGameID pushes.
+            // Every build adds a new subscription, ended when its row is destroyed before a rebuild.
             CommodityMgr.Instance.UpdateGameID.Subscribe(value =>
             {
                 if(value != info.GameID)
                     return;
                 
                 MSetIitem(info.GameID, item);
-            });
+            }).AddTo(item);
         }
     }
     
