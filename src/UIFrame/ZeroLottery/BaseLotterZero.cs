@@ -222,13 +222,12 @@ namespace UIFrame.ZeroLottery
                 SetItem(mtrans, mtrans.GetChild(i), allData[i]);
             }
 
-            // Starts at the current-round count, so stored past-round entries with an index below
-            // that count are skipped.
-            for (int i = count; i < allData2.Count; i++)
+            // Stored past-round entries, all of them, take the rows after the current-round ones.
+            for (int i = allData.Count; i < allData.Count + allData2.Count; i++)
             {
                 count++;
                 mtrans.GetChild(i).gameObject.SetActive(true);
-                SetItem(mtrans, mtrans.GetChild(i), allData2[i]);
+                SetItem(mtrans, mtrans.GetChild(i), allData2[i - allData.Count]);
             }
 
             // Rows left over after both lists are filled are hidden.
