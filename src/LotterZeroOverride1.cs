@@ -87,9 +87,8 @@ public class LotterZeroOverride1 : BaseLotterZero
 
             item.MListItemAttribute.UpLotteryProbBtn.onClick.AddListener(() =>
              {
-                 // The guard is strict, so a click is still accepted when the count equals
-                 // MaxCode; the ad callback can push the count one past MaxCode.
-                 if(info.mCodeList.Count > info.MaxCode)
+                 // A click is refused once the count has reached MaxCode.
+                 if(info.mCodeList.Count >= info.MaxCode)
                      return;
                  
                  // The code is only generated and stored after the rewarded ad's completion
