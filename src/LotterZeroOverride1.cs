@@ -282,7 +282,7 @@ public class LotterZeroOverride1 : BaseLotterZero
             
                 item.MListItemAttribute.UpLotteryProbBtn.onClick.AddListener(() =>
                 {
-                    if(info.mCodeList.Count > info.MaxCode)
+                    if(info.mCodeList.Count >= info.MaxCode)
                         return;
                     
                     ControlsBase<AdControl>.Instance.ShowRwAd("cdj_video", () =>
