@@ -260,7 +260,7 @@ public class LotterZeroOverride1 : BaseLotterZero
         }
         
         // This fires on subscribe and on every draw-time change, rebinding the pooled rows. Row
-        // click listeners are added without a prior removal, so they accumulate across changes.
+        // click listeners are removed before being added again.
         CommodityMgr.Instance.NowGameTimeNote.Subscribe(_ =>
         {
             List<CommodityAttribute> list = CommodityMgr.Instance.GetHistory3Data();
@@ -299,6 +299,7 @@ public class LotterZeroOverride1 : BaseLotterZero
                 // Formats the date as year.month.day with the day zero-padded and the month not,
                 // e.g. 2021.3.05.
                 item.MListItemAttribute.TimeBG.Find("Text").GetText().text = $"{time.Year}.{time.Month}.{(time.Day > 9 ? $"{time.Day}" : $"0{time.Day}")}";
+                item.transform.GetButton().onClick.RemoveAllListeners();
                 item.transform.GetButton().onClick.AddListener(() =>
                 {
                     CommodityInfoPanel.Instance.SetUIPanel(info.GameID);
