@@ -245,6 +245,7 @@ public class LotterZeroOverride1 : BaseLotterZero
 
 
     private bool isCraet2;
+    private List<IDisposable> mHistoryRowUpdates = new List<IDisposable>();
     public override void MyLotteryInfoUiUpdate(Transform mtrans)
     {
         if(isCraet2)
@@ -263,6 +264,9 @@ public class LotterZeroOverride1 : BaseLotterZero
         // click listeners are removed before being added again.
         CommodityMgr.Instance.NowGameTimeNote.Subscribe(_ =>
         {
+            // The last binding's code-update subscriptions end before the rows are bound again.
+            mHistoryRowUpdates.ForEach(d => d.Dispose());
+            mHistoryRowUpdates.Clear();
             List<CommodityAttribute> list = CommodityMgr.Instance.GetHistory3Data();
 
             for (int i = 0; i < list.Count; i++)
@@ -314,7 +318,7 @@ public class LotterZeroOverride1 : BaseLotterZero
                 item.gameObject.SetActive(info.mCodeList.Count > 0);
                 item.MListItemAttribute.SliderValue.fillAmount = info.mCodeList.Count / info.MaxCode.IntToFloat();
 
-                CommodityMgr.Instance.UpdateGameID.Subscribe(value =>
+                mHistoryRowUpdates.Add(CommodityMgr.Instance.UpdateGameID.Subscribe(value =>
                 {
                     // Skips empty IDs as well as other prizes, so an empty push never refreshes a
                     // row.
@@ -324,7 +328,7 @@ public class LotterZeroOverride1 : BaseLotterZero
                     MSetIitem(info.GameID,item);
                     item.gameObject.SetActive(info.mCodeList.Count > 0);
                     item.MListItemAttribute.SliderValue.fillAmount = info.mCodeList.Count / info.MaxCode.IntToFloat();
-                });
+                }));
             }
         });
     }
