@@ -103,13 +103,13 @@ namespace UIFrame.ZeroLottery
                 {
                     SetUIPanel(mShowingGameID);
                 }
-            });
+            }).AddTo(this);
             
             IObservable<long> totals = Observable.Interval(TimeSpan.FromMinutes(1));
             totals.Subscribe(_ =>
             {
                 UpdateCode(mShowingInfo);
-            });
+            }).AddTo(this);
 
         }
 
