@@ -381,9 +381,12 @@ namespace UIFrame.ZeroLottery
         }
         #region 抽奖码
 
+        private IDisposable mCountTimeSubscription;
         void SetCountTime()
         {
-            CommodityMgr.Instance.CountTimeInfo.Subscribe(value =>
+            // Replaces the subscription of the last call.
+            mCountTimeSubscription?.Dispose();
+            mCountTimeSubscription = CommodityMgr.Instance.CountTimeInfo.Subscribe(value =>
             {
                 if (mIsShowCountTime)
                 {
