@@ -446,6 +446,7 @@ namespace UIFrame.ZeroLottery
 
         void SetCloseBtn()
         {
+            mUIAttribute.CloseBtn.onClick.RemoveAllListeners();
             mUIAttribute.CloseBtn.onClick.AddListener(() =>
             {
                 IsShowThisPanel(false);
