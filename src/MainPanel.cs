@@ -343,7 +343,7 @@ public class MainPanel : UIBase
     }
     /// <summary>
     /// Counts claimed entries and uses the count as the next index, so claims must happen in list
-    /// order; once all are claimed, the index is one past the end.
+    /// order; once all are claimed, the index stays on the last entry.
     /// </summary>
     public int YsIndex()
     {
@@ -356,7 +356,7 @@ public class MainPanel : UIBase
                 i++;
             }
         }
-        return i;
+        return Math.Min(i, Singleton2<GameData>.Instance.PlayerInfo.yasuiDates.Count - 1);
     }
     /// <summary>
     /// petDic is keyed from 1 while haveGot is indexed from 0, so entry i pairs with pet i + 1.

@@ -113,6 +113,10 @@ public class SidePanelTests
 
         Play skipped = From("wait 4;look", ("isYaSui", true));
         Assert.DoesNotContain("YaSuiPanel", skipped.Look());
+
+        var claimed = new { isGetAward = true, fill = 1.0, multipleTimes = 0 };
+        Play allClaimed = From(Main + "look", ("yasuiDates", new[] { claimed, claimed, claimed, claimed }));
+        Assert.Contains("MainPanel/ui/ysText/ysText \"100%\"", allClaimed.Look());
     }
 
     [Fact]
