@@ -106,7 +106,7 @@ public class MainPanel : UIBase
     private void OpenGetFillBtn()
     {
         Singleton2<GameData>.Instance.SaveMai("jindu_iconp", Singleton2<GameData>.Instance.PlayerInfo.Level.ToString());
-        ControlsBase<AdControl>.Instance.UMStatistics("pet_iconu", Singleton2<GameData>.Instance.PlayerInfo.Level.ToString());
+        ControlsBase<AdControl>.Instance.UMStatistics("jindu_iconu", Singleton2<GameData>.Instance.PlayerInfo.Level.ToString());
         GetFillPanel.isChange = false;
         UIManager.Instance.Show<GetFillPanel>();
     }
@@ -115,7 +115,7 @@ public class MainPanel : UIBase
     {
        UIManager.Instance.Show<BaseLotter_zeroPanel>();
         Singleton2<GameData>.Instance.SaveMai("choujiangp", Singleton2<GameData>.Instance.PlayerInfo.Level.ToString());
-        ControlsBase<AdControl>.Instance.UMStatistics("jindu_iconu", Singleton2<GameData>.Instance.PlayerInfo.Level.ToString());
+        ControlsBase<AdControl>.Instance.UMStatistics("choujiangu", Singleton2<GameData>.Instance.PlayerInfo.Level.ToString());
     }
 
     private void OpenTimeBagPanel()
@@ -273,9 +273,8 @@ public class MainPanel : UIBase
         level.text = string.Format("第{0}关", Singleton2<GameData>.Instance.PlayerInfo.overLevel);
         petBtn.transform.GetChild(0).gameObject.SetActive(CanPet());
         getFillBtn.transform.GetChild(0).gameObject.SetActive(CanFill());
-        // The sign red dot compares only day of year, so the same date in another year counts as
-        // already signed.
-        signRed.gameObject.SetActive(DateTime.Now.DayOfYear != Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.DayOfYear);
+        // The sign red dot compares the whole date, so the same date in another year counts as a new day.
+        signRed.gameObject.SetActive(DateTime.Now.Date != Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.Date);
     }
 
     public void UpDateHB()
@@ -287,6 +286,7 @@ public class MainPanel : UIBase
             cashBtnText.text ="100%";
             csText.text = "100%";
             csPro.fillAmount = 1;
+            csTextImg.gameObject.SetActive(true);
         }
         else
         {
@@ -334,7 +334,7 @@ public class MainPanel : UIBase
     {
         foreach (var item in Singleton2<GameData>.Instance.PlayerInfo.yasuiDates)
         {
-            if (item.fill >= 100 && !item.isGetAward)
+            if (item.fill >= 1 && !item.isGetAward)
             {
                 return true;
             }
