@@ -85,9 +85,8 @@ public class CashPanel : UIBase
     
     private void Sign()
     {
-        // Compares day of year only, so the same calendar day in a different year counts as
-        // already signed.
-        if (GameClock.GetGameTime.DayOfYear != GameData.Instance.PlayerInfo.cashtimeLastSign.DayOfYear)
+        // Compares the whole date, so the same calendar day in a different year counts as a new day.
+        if (GameClock.GetGameTime.Date != GameData.Instance.PlayerInfo.cashtimeLastSign.Date)
         {
             switch (moneyIndex)
             {

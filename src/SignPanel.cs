@@ -56,9 +56,9 @@ public class SignPanel : UIBase
         SetGet();
         SetSelecter();
         SetButton();
-        // Comparing DayOfYear alone means a sign-in on the same calendar day of the previous year
-        // also counts as today.
-        btnSign.interactable = DateTime.Now.DayOfYear == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.DayOfYear ? false : true;
+        // Comparing the whole date means a sign-in on the same calendar day of an earlier year
+        // counts as a new day.
+        btnSign.interactable = DateTime.Now.Date == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.Date ? false : true;
     }
 
     #endregion
@@ -69,7 +69,7 @@ public class SignPanel : UIBase
     public void Sign()
     {
         // Guards against a second claim on the same day, since the day buttons also call Sign.
-        if (DateTime.Now.DayOfYear == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.DayOfYear)
+        if (DateTime.Now.Date == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.Date)
         {
             return;
         }
@@ -110,7 +110,7 @@ public class SignPanel : UIBase
                     Debug.Log("获得红包进度");
                     break;
             }
-            btnSign.interactable = DateTime.Now.DayOfYear == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.DayOfYear ? false : true;
+            btnSign.interactable = DateTime.Now.Date == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.Date ? false : true;
             Singleton2<GameData>.Instance.SaveMai("daily_get", Singleton2<GameData>.Instance.PlayerInfo.indexSign.ToString());
         }, null);
 
@@ -119,7 +119,7 @@ public class SignPanel : UIBase
     #region 显示当前签到信息
     public void SetSelecter()
     {
-        if (DateTime.Now.DayOfYear == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.DayOfYear)
+        if (DateTime.Now.Date == Singleton2<GameData>.Instance.PlayerInfo.timeLastSign.Date)
         {
             return;
         }
