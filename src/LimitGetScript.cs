@@ -71,7 +71,7 @@ public class LimitGetScript : MonoBehaviour
         // mid-countdown.
         if (!IsInvoking())
         {
-            InvokeRepeating("ToBackTime", 0, 1f);
+            InvokeRepeating("ToBackTime", 1f, 1f);
         }
     }
 

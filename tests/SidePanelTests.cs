@@ -172,7 +172,7 @@ public class SidePanelTests
         Assert.DoesNotContain("getBtn", play.Look(2));
         Assert.Contains("LimitPanel/ui/getBtn/getBtn [button]", play.Look(3));
         Assert.Contains("getAwardText \"+1200\"", play.Look(4));
-        Assert.Contains("limitGetScript1/ui/lTF/lTF \"00:07\"", play.Look(4));
+        Assert.Contains("limitGetScript1/ui/lTF/lTF \"00:08\"", play.Look(4));
         Assert.Contains("\"hbCoin\":1200", play.Save);
         Assert.Contains("\"timeBagNum\":6", play.Save);
     }
