@@ -152,7 +152,6 @@ public class GamePanel : UIBase
     //检查玩家输入答案是否对错
     private void CheckAnswer(string str)
     {
-        GameData.Instance.SaveMai("level_win", GameData.Instance.PlayerInfo.Level.ToString());
         // Id of the current level; it indexes answerIsOK in both branches, and the wrong-answer
         // branch also reads Id-1 and Id-2.
         var index = MonoSingleton<BattleManger>.Instance.levelinfo.Id;
@@ -165,6 +164,7 @@ public class GamePanel : UIBase
         if (str == MonoSingleton<BattleManger>.Instance.levelinfo.Yes)
         {
             Debug.Log("回答正确");
+            GameData.Instance.SaveMai("level_win", GameData.Instance.PlayerInfo.Level.ToString());
             AudioController.Play("成功");
             GameData.Instance.AddAnswerNum(1);
             GameData.Instance.QuesTionIsOK(index);
