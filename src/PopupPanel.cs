@@ -76,6 +76,7 @@ public class PopupPanel : UIBase
     [Header("其他")]
     public string paperType;
     public string paperlabrl;
+    private IDisposable countDown;
 
     private void Start()
     {
@@ -149,6 +150,10 @@ public class PopupPanel : UIBase
         {
             hbText.gameObject.SetActive(false);
         }
+        else
+        {
+            hbText.gameObject.SetActive(true);
+        }
     }
 
     /// <summary>
@@ -200,8 +205,9 @@ public class PopupPanel : UIBase
             }
             awardPaperPop.gameObject.SetActive(true);
             // AddTo(this) ties the countdown subscription to this component's lifetime; each open
-            // adds another subscription writing the same text.
-            CommodityMgr.Instance.CountTimeInfo.Subscribe(value => {
+            // ends the previous open's subscription before adding its own.
+            countDown?.Dispose();
+            countDown = CommodityMgr.Instance.CountTimeInfo.Subscribe(value => {
                 DownTime.text = String.Format("{0}后开奖", value);
             }).AddTo(this);
         }
