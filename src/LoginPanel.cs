@@ -19,9 +19,13 @@ public class LoginPanel : UIBase
     public void LoginFun()
     {
         Singleton2<GameData>.Instance.SaveMai("login_wechat", "");
-        // The callback ignores its bool argument and marks the player logged in either way.
+        // A failed or cancelled login leaves the player on this panel, not logged in.
         WeChatContral.Instance.Login((bool B) =>
         {
+            if (!B)
+            {
+                return;
+            }
             Singleton2<GameData>.Instance.PlayerInfo.isLogin = true;
             // The half-second delay lets the login result settle before panels switch; Hide runs
             // only inside the delayed task.
